@@ -1,0 +1,55 @@
+/* Stand-in for kernel32.dll (Windows): the console session, the last error, and the OOBE
+ * registration. STUB_OOBE: unset or "done", registration fails with 5023 (OOBE already done);
+ * "pending:N", it succeeds and the callback is called from another thread after N seconds;
+ * "fail", it fails with another error. */
+#include <pthread.h>
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+
+typedef void (*oobe_callback)(void *context);
+
+static int last_error;
+static oobe_callback pending_callback;
+static void *pending_context;
+static int pending_seconds;
+
+unsigned int WTSGetActiveConsoleSessionId(void)
+{
+    return 0;
+}
+
+int GetLastError(void)
+{
+    return last_error;
+}
+
+static void *wait_for_oobe(void *unused)
+{
+    sleep(pending_seconds);
+    pending_callback(pending_context);
+    return NULL;
+}
+
+int RegisterWaitUntilOOBECompleted(oobe_callback callback, void *context, void **wait_handle)
+{
+    const char *oobe = getenv("STUB_OOBE");
+    pthread_t thread;
+
+    *wait_handle = NULL;
+    if (oobe == NULL || strcmp(oobe, "done") == 0) {
+        last_error = 5023; /* ERROR_STATE_TRANSITION_NOT_AVAILABLE */
+        return 0;
+    }
+    if (strncmp(oobe, "pending:", 8) != 0) {
+        last_error = 87; /* ERROR_INVALID_PARAMETER */
+        return 0;
+    }
+    pending_callback = callback;
+    pending_context = context;
+    pending_seconds = atoi(oobe + 8);
+    pthread_create(&thread, NULL, wait_for_oobe, NULL);
+    pthread_detach(thread);
+    *wait_handle = (void *)1;
+    return 1;
+}

@@ -1,7 +1,8 @@
-/* Stand-in for kernel32.dll (Windows): the console session, the last error, and the OOBE
- * registration. STUB_OOBE: unset or "done", registration fails with 5023 (OOBE already done);
- * "pending:N", it succeeds and the callback is called from another thread after N seconds;
- * "fail", it fails with another error. */
+/* Stand-in for kernel32.dll (Windows): the console session and the OOBE registration, whose
+ * error code goes to errno (Mono's last error). STUB_OOBE: unset or "done", registration fails
+ * with 5023 (OOBE already done); "pending:N", it succeeds and the callback is called from
+ * another thread after N seconds; "fail", it fails with another error. */
+#include <errno.h>
 #include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
@@ -9,7 +10,6 @@
 
 typedef void (*oobe_callback)(void *context);
 
-static int last_error;
 static oobe_callback pending_callback;
 static void *pending_context;
 static int pending_seconds;
@@ -17,11 +17,6 @@ static int pending_seconds;
 unsigned int WTSGetActiveConsoleSessionId(void)
 {
     return 0;
-}
-
-int GetLastError(void)
-{
-    return last_error;
 }
 
 static void *wait_for_oobe(void *unused)
@@ -38,11 +33,11 @@ int RegisterWaitUntilOOBECompleted(oobe_callback callback, void *context, void *
 
     *wait_handle = NULL;
     if (oobe == NULL || strcmp(oobe, "done") == 0) {
-        last_error = 5023; /* ERROR_STATE_TRANSITION_NOT_AVAILABLE */
+        errno = 5023; /* ERROR_STATE_TRANSITION_NOT_AVAILABLE */
         return 0;
     }
     if (strncmp(oobe, "pending:", 8) != 0) {
-        last_error = 87; /* ERROR_INVALID_PARAMETER */
+        errno = 87; /* ERROR_INVALID_PARAMETER */
         return 0;
     }
     pending_callback = callback;

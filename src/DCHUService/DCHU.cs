@@ -323,9 +323,8 @@ namespace DCHUService
             Byte[] bValue = null;
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(voltage);
-            // The graphics voltage is written at offset 75 but read from offset 69 in
-            // GetGraphicsVoltage.
-            WriteAppSettings((Int32)6, (Int32)75, (Int32)4, ref bValue[0]);
+            // The graphics voltage is read from offset 69, the same place it is written.
+            WriteAppSettings((Int32)6, (Int32)69, (Int32)4, ref bValue[0]);
         }
         public static byte[] GetWMIPackage(int command)
         {

@@ -34,6 +34,7 @@ namespace DCHUService
             eventLog1.Log = "OutLog";
 
             eventLog1.WriteEntry(log);
+            eventLog1.Dispose();
             return true;
         }
         public static void WriteDbgLog2Inlog(string log)
@@ -49,6 +50,7 @@ namespace DCHUService
             eventLog1.Log = "PowerBiosServerLog";
 
             eventLog1.WriteEntry(log);
+            eventLog1.Dispose();
         }
         
      }

@@ -23,7 +23,7 @@ namespace LaunchFnkey
 
         internal delegate void OOBE_COMPLETED_CALLBACK(IntPtr CallbackContext);
 
-        [DllImport("Kernel32.dll")]
+        [DllImport("Kernel32.dll", SetLastError = true)]
         internal static extern bool RegisterWaitUntilOOBECompleted(OOBE_COMPLETED_CALLBACK OOBECompletedCallback, IntPtr CallbackContext, out IntPtr WaitHandle);
     }
     class Program
@@ -31,6 +31,7 @@ namespace LaunchFnkey
         #region "Variables"
         private static bool IsRegisterOOBEFailed = false;
         private static bool IsWaitingForOOBEDnoe = false;
+        private static OobeChecker.OOBE_COMPLETED_CALLBACK OOBECompletedCallback;
         #endregion
         [DllImport("user32.dll", SetLastError = true)]
         private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
@@ -374,9 +375,9 @@ namespace LaunchFnkey
         {
             try
             {
-                // The delegate is kept only in this local, so it can be garbage collected while
-                // native code still holds the callback.
-                OobeChecker.OOBE_COMPLETED_CALLBACK OOBECompletedCallback = delegate (IntPtr CallbackContext)
+                // The delegate is kept in a static field, so it lives as long as native code holds
+                // the callback.
+                OOBECompletedCallback = delegate (IntPtr CallbackContext)
                 {
                     IsWaitingForOOBEDnoe = false;
                     return;
@@ -385,7 +386,7 @@ namespace LaunchFnkey
                 if (!OobeChecker.RegisterWaitUntilOOBECompleted(OOBECompletedCallback, IntPtr.Zero, out handle))
                 {
                     // Error 5023 means setup is already past OOBE, so no wait is needed.
-                    if (OobeChecker.GetLastError() == 5023)  //ERROR_STATE_TRANSITION_NOT_AVAILABLE
+                    if (Marshal.GetLastWin32Error() == 5023)  //ERROR_STATE_TRANSITION_NOT_AVAILABLE
                     {
                         // Looks like the OOBE is already done.
                         DebugLog.WriteDbgLog2Outlog("the OOBE is already done");

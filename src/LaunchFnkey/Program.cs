@@ -30,7 +30,7 @@ namespace LaunchFnkey
     {
         #region "Variables"
         private static bool IsRegisterOOBEFailed = false;
-        private static bool IsWaitingForOOBEDnoe = false;
+        private static bool IsWaitingForOOBEDone = false;
         private static OobeChecker.OOBE_COMPLETED_CALLBACK OOBECompletedCallback;
         #endregion
         [DllImport("user32.dll", SetLastError = true)]
@@ -72,7 +72,7 @@ namespace LaunchFnkey
             }
             else
             {
-                while (IsWaitingForOOBEDnoe == true)
+                while (IsWaitingForOOBEDone == true)
                 {
                     DebugLog.WriteDbgLog2Outlog("LaunchFnKey, Waiting For OOBE Completed.");
                     Thread.Sleep(1000);
@@ -368,7 +368,7 @@ namespace LaunchFnkey
             DebugLog.WriteDbgLog2Outlog("LaunchFnKey, FnKey AllInfo: \r\n" + FnKeyAllInfo);
         }
         /// <summary>
-        /// Sets IsWaitingForOOBEDnoe, which Main polls. If the callback fires from the OS, it
+        /// Sets IsWaitingForOOBEDone, which Main polls. If the callback fires from the OS, it
         /// clears the flag on another thread.
         /// </summary>
         private static void RegisterOOBENotification()
@@ -379,7 +379,7 @@ namespace LaunchFnkey
                 // the callback.
                 OOBECompletedCallback = delegate (IntPtr CallbackContext)
                 {
-                    IsWaitingForOOBEDnoe = false;
+                    IsWaitingForOOBEDone = false;
                     return;
                 };
                 IntPtr handle = IntPtr.Zero;
@@ -418,17 +418,17 @@ namespace LaunchFnkey
                     // needed.
                     if (((wmi4dw0_out[18] >> 2) & 0x01) == 1)
                     {
-                        IsWaitingForOOBEDnoe = false;
+                        IsWaitingForOOBEDone = false;
                         DebugLog.WriteDbgLog2Outlog("wmi4sub8offset18bit2=1");
                     }
                     else if (CheckIfClearR0(ProductID) == true)
                     {
-                        IsWaitingForOOBEDnoe = false;
+                        IsWaitingForOOBEDone = false;
                         DebugLog.WriteDbgLog2Outlog("ClearR0=true");
                     }
                     else
                     {
-                        IsWaitingForOOBEDnoe = true;
+                        IsWaitingForOOBEDone = true;
                         Console.WriteLine("Waiting for OS to tell us when OOBE is done.");
                         DebugLog.WriteDbgLog2Outlog("Waiting for OS notify when OOBE is done.");
                     }
@@ -438,7 +438,7 @@ namespace LaunchFnkey
             catch (Exception ex)
             {
                 // Any exception cancels the wait, so startup goes on instead of hanging.
-                IsWaitingForOOBEDnoe = false;
+                IsWaitingForOOBEDone = false;
                 DebugLog.WriteDbgLog2Outlog("RegisterOOBENotification exp=" + ex.Message);
             }
         }

@@ -66,7 +66,7 @@ namespace LaunchFnkey
             }
 
             //get windows status
-            if (GetWindowsSetupStatus() == 1)
+            if (GetWindowsSetupStatus() == (int)WindowsStatus.IntoAuditMode)
             {
                 DebugLog.WriteDbgLog2Outlog("Start Into Audit Mode");
             }

@@ -55,7 +55,7 @@ namespace DCHUService
 
         public static int GetDCHU_Data(int command, ref int data)
         {
-            return GetDCHU_Data_Integer(Convert.ToInt32(command), ref data);
+            return GetDCHU_Data_Integer(command, ref data);
         }
         /// <summary>
         /// strData must be a decimal number from 0 to 255, or Convert.ToByte throws. The length
@@ -141,7 +141,7 @@ namespace DCHUService
             bValue = new Byte[4];
             // Page 6 holds 4-byte little-endian values at offsets 33 (PL1), 37 (PL2) and 41 (a
             // float time value).
-            ReadAppSettings((Int32)6, (Int32)33, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 33, 4, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
         }
@@ -150,7 +150,7 @@ namespace DCHUService
             Single ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)41, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 41, 4, ref bValue[0]);
             ret = BitConverter.ToSingle(bValue, 0);
             return ret;
         }
@@ -159,7 +159,7 @@ namespace DCHUService
             Int32 ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)37, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 37, 4, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
 
@@ -171,7 +171,7 @@ namespace DCHUService
             Byte[] bValue = null;
             bValue = new Byte[4];
             // Reads a single byte into a 4-byte zeroed buffer, so the result is 0 to 255.
-            ReadAppSettings((Int32)6, (Int32)74, (Int32)1, ref bValue[0]);
+            ReadAppSettings(6, 74, 1, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
         }
@@ -180,7 +180,7 @@ namespace DCHUService
             Int32 ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)49, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 49, 4, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
 
@@ -191,7 +191,7 @@ namespace DCHUService
             Int32 ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)61, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 61, 4, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
         }
@@ -200,7 +200,7 @@ namespace DCHUService
             Int32 ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)69, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 69, 4, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
         }
@@ -209,7 +209,7 @@ namespace DCHUService
             Single ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)65, (Int32)4, ref bValue[0]);
+            ReadAppSettings(6, 65, 4, ref bValue[0]);
             ret = BitConverter.ToSingle(bValue, 0);
             return ret;
         }
@@ -222,14 +222,14 @@ namespace DCHUService
             // 0.
             switch (core)
             {
-                case 1: ReadAppSettings((Int32)6, (Int32)53, (Int32)1, ref bValue[0]); break;
-                case 2: ReadAppSettings((Int32)6, (Int32)54, (Int32)1, ref bValue[0]); break;
-                case 3: ReadAppSettings((Int32)6, (Int32)55, (Int32)1, ref bValue[0]); break;
-                case 4: ReadAppSettings((Int32)6, (Int32)56, (Int32)1, ref bValue[0]); break;
-                case 5: ReadAppSettings((Int32)6, (Int32)57, (Int32)1, ref bValue[0]); break;
-                case 6: ReadAppSettings((Int32)6, (Int32)58, (Int32)1, ref bValue[0]); break;
-                case 7: ReadAppSettings((Int32)6, (Int32)59, (Int32)1, ref bValue[0]); break;
-                case 8: ReadAppSettings((Int32)6, (Int32)60, (Int32)1, ref bValue[0]); break;
+                case 1: ReadAppSettings(6, 53, 1, ref bValue[0]); break;
+                case 2: ReadAppSettings(6, 54, 1, ref bValue[0]); break;
+                case 3: ReadAppSettings(6, 55, 1, ref bValue[0]); break;
+                case 4: ReadAppSettings(6, 56, 1, ref bValue[0]); break;
+                case 5: ReadAppSettings(6, 57, 1, ref bValue[0]); break;
+                case 6: ReadAppSettings(6, 58, 1, ref bValue[0]); break;
+                case 7: ReadAppSettings(6, 59, 1, ref bValue[0]); break;
+                case 8: ReadAppSettings(6, 60, 1, ref bValue[0]); break;
             }
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
@@ -240,7 +240,7 @@ namespace DCHUService
             Int32 ret = 0;
             Byte[] bValue = null;
             bValue = new Byte[4];
-            ReadAppSettings((Int32)6, (Int32)73, (Int32)1, ref bValue[0]);
+            ReadAppSettings(6, 73, 1, ref bValue[0]);
             ret = BitConverter.ToInt32(bValue, 0);
             return ret;
         }
@@ -251,7 +251,7 @@ namespace DCHUService
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(mode);
             // Writes only the low byte of mode, for example 258 is stored as 2.
-            WriteAppSettings((Int32)6, (Int32)73, (Int32)1, ref bValue[0]);
+            WriteAppSettings(6, 73, 1, ref bValue[0]);
         }
         public static void SetCoreRatio(Int32 core, Int32 ratio)
         {
@@ -261,14 +261,14 @@ namespace DCHUService
             // Only the low byte of ratio is stored; any core outside 1 to 8 writes nothing.
             switch (core)
             {
-                case 1: WriteAppSettings((Int32)6, (Int32)53, (Int32)1, ref bValue[0]); break;
-                case 2: WriteAppSettings((Int32)6, (Int32)54, (Int32)1, ref bValue[0]); break;
-                case 3: WriteAppSettings((Int32)6, (Int32)55, (Int32)1, ref bValue[0]); break;
-                case 4: WriteAppSettings((Int32)6, (Int32)56, (Int32)1, ref bValue[0]); break;
-                case 5: WriteAppSettings((Int32)6, (Int32)57, (Int32)1, ref bValue[0]); break;
-                case 6: WriteAppSettings((Int32)6, (Int32)58, (Int32)1, ref bValue[0]); break;
-                case 7: WriteAppSettings((Int32)6, (Int32)59, (Int32)1, ref bValue[0]); break;
-                case 8: WriteAppSettings((Int32)6, (Int32)60, (Int32)1, ref bValue[0]); break;
+                case 1: WriteAppSettings(6, 53, 1, ref bValue[0]); break;
+                case 2: WriteAppSettings(6, 54, 1, ref bValue[0]); break;
+                case 3: WriteAppSettings(6, 55, 1, ref bValue[0]); break;
+                case 4: WriteAppSettings(6, 56, 1, ref bValue[0]); break;
+                case 5: WriteAppSettings(6, 57, 1, ref bValue[0]); break;
+                case 6: WriteAppSettings(6, 58, 1, ref bValue[0]); break;
+                case 7: WriteAppSettings(6, 59, 1, ref bValue[0]); break;
+                case 8: WriteAppSettings(6, 60, 1, ref bValue[0]); break;
             }
         }
         public static void SetIsSavedFlag(Int32 v)
@@ -277,7 +277,7 @@ namespace DCHUService
             bValue = new Byte[4];
 
             bValue = BitConverter.GetBytes(v);
-            WriteAppSettings((Int32)6, (Int32)32, (Int32)1, ref bValue[0]);
+            WriteAppSettings(6, 32, 1, ref bValue[0]);
 
         }
         public static void SetPowerLimit1CurrentValue(Int32 PL1)
@@ -285,28 +285,28 @@ namespace DCHUService
             Byte[] bValue = null;
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(PL1);
-            WriteAppSettings((Int32)6, (Int32)33, (Int32)4, ref bValue[0]);
+            WriteAppSettings(6, 33, 4, ref bValue[0]);
         }
         public static void SetPowerLimitTimeCurrentValue(Single PL_Time)
         {
             Byte[] bValue = null;
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(PL_Time);
-            WriteAppSettings((Int32)6, (Int32)41, (Int32)4, ref bValue[0]);
+            WriteAppSettings(6, 41, 4, ref bValue[0]);
         }
         public static void SetPowerLimit2CurrentValue(Int32 PL2)
         {
             Byte[] bValue = null;
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(PL2);
-            WriteAppSettings((Int32)6, (Int32)37, (Int32)4, ref bValue[0]);
+            WriteAppSettings(6, 37, 4, ref bValue[0]);
         }
         public static void SetCPUVR(Int32 VR_Limit)
         {
             Byte[] bValue = null;
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(VR_Limit);
-            WriteAppSettings((Int32)6, (Int32)49, (Int32)4, ref bValue[0]);
+            WriteAppSettings(6, 49, 4, ref bValue[0]);
         }
         public static void SetCoreVoltage(Int32 voltage)
         {
@@ -315,7 +315,7 @@ namespace DCHUService
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(voltage);
             // The voltage offset is read from offset 61, the same place it is written.
-            WriteAppSettings((Int32)6, (Int32)61, (Int32)4, ref bValue[0]);
+            WriteAppSettings(6, 61, 4, ref bValue[0]);
 
         }
         public static void SetGraphicsVoltage(Int32 voltage)
@@ -324,7 +324,7 @@ namespace DCHUService
             bValue = new Byte[4];
             bValue = BitConverter.GetBytes(voltage);
             // The graphics voltage is read from offset 69, the same place it is written.
-            WriteAppSettings((Int32)6, (Int32)69, (Int32)4, ref bValue[0]);
+            WriteAppSettings(6, 69, 4, ref bValue[0]);
         }
         public static byte[] GetWMIPackage(int command)
         {

@@ -211,7 +211,7 @@ namespace LaunchFnkey
             {
                 // Matches the exact process name "FnKey" in the console session; another session's
                 // instance does not count.
-                if (process.ProcessName.ToString().Equals("FnKey") && process.SessionId ==SessionID)
+                if (process.ProcessName.Equals("FnKey") && process.SessionId ==SessionID)
                 {
                     return true;
                 }

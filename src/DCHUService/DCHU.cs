@@ -120,8 +120,6 @@ namespace DCHUService
             try
             {
 
-                // Unused buffer.
-                byte[] p = new byte[256];
                 // Always tells native code the length is 256, so both buffer and o_buffer must
                 // hold at least 256 bytes.
                 ret = SetDCHU_DataEx(command, buffer, 256, ref o_buffer[0]);
@@ -247,17 +245,13 @@ namespace DCHUService
         
         public static void SetCPUVoltageMode(Int32 mode)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(mode);
+            Byte[] bValue = BitConverter.GetBytes(mode);
             // Writes only the low byte of mode, for example 258 is stored as 2.
             WriteAppSettings(6, 73, 1, ref bValue[0]);
         }
         public static void SetCoreRatio(Int32 core, Int32 ratio)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(ratio); //apply ratios
+            Byte[] bValue = BitConverter.GetBytes(ratio); //apply ratios
             // Only the low byte of ratio is stored; any core outside 1 to 8 writes nothing.
             switch (core)
             {
@@ -273,56 +267,41 @@ namespace DCHUService
         }
         public static void SetIsSavedFlag(Int32 v)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-
-            bValue = BitConverter.GetBytes(v);
+            Byte[] bValue = BitConverter.GetBytes(v);
             WriteAppSettings(6, 32, 1, ref bValue[0]);
 
         }
         public static void SetPowerLimit1CurrentValue(Int32 PL1)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(PL1);
+            Byte[] bValue = BitConverter.GetBytes(PL1);
             WriteAppSettings(6, 33, 4, ref bValue[0]);
         }
         public static void SetPowerLimitTimeCurrentValue(Single PL_Time)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(PL_Time);
+            Byte[] bValue = BitConverter.GetBytes(PL_Time);
             WriteAppSettings(6, 41, 4, ref bValue[0]);
         }
         public static void SetPowerLimit2CurrentValue(Int32 PL2)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(PL2);
+            Byte[] bValue = BitConverter.GetBytes(PL2);
             WriteAppSettings(6, 37, 4, ref bValue[0]);
         }
         public static void SetCPUVR(Int32 VR_Limit)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(VR_Limit);
+            Byte[] bValue = BitConverter.GetBytes(VR_Limit);
             WriteAppSettings(6, 49, 4, ref bValue[0]);
         }
         public static void SetCoreVoltage(Int32 voltage)
         {
 
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(voltage);
+            Byte[] bValue = BitConverter.GetBytes(voltage);
             // The voltage offset is read from offset 61, the same place it is written.
             WriteAppSettings(6, 61, 4, ref bValue[0]);
 
         }
         public static void SetGraphicsVoltage(Int32 voltage)
         {
-            Byte[] bValue = null;
-            bValue = new Byte[4];
-            bValue = BitConverter.GetBytes(voltage);
+            Byte[] bValue = BitConverter.GetBytes(voltage);
             // The graphics voltage is read from offset 69, the same place it is written.
             WriteAppSettings(6, 69, 4, ref bValue[0]);
         }

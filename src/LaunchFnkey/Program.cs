@@ -224,8 +224,7 @@ namespace LaunchFnkey
         /// </summary>
         private static bool IsFnKeyAlreadyOnFirstRun()
         {
-            byte[] FirstRun = new byte[4];     
-            FirstRun = DCHUService.DCHU.ReadAppSettings(0, 8, 4);
+            byte[] FirstRun = DCHUService.DCHU.ReadAppSettings(0, 8, 4);
             if (FirstRun[0] == 0 && FirstRun[1] == 0 && FirstRun[2] == 0 && FirstRun[3] == 0)
             {
                 return false;
@@ -407,7 +406,6 @@ namespace LaunchFnkey
                     // The value read here is not used below.
                     int IsShutdownSupport = DCHUService.DCHU.GetWMI(70);
                     byte[] wmi4dw0_cmd = new byte[256];
-                    byte[] wmi4dw0_data = new byte[256];
                     // Sub-command 8 of WMI command 4; the 256-byte reply is also saved to app
                     // settings page 7 before it is checked.
                     wmi4dw0_cmd[0] = 8;
